@@ -35,7 +35,5 @@ namespace Example
             go.SetActive(active);
             return go;
         }
-
-        static void Battle() { }
     }
 }

@@ -1,4 +1,5 @@
 // Drives the example's scenes the way the example does: load, send, keys, frames.
+using System.Collections.Generic;
 using Example;
 using UnityEngine;
 using Xunit;
@@ -20,4 +21,28 @@ public abstract class Play
     protected static void Run(int frames) => Host.Step(frames);
     protected static GameObject Find(string path) => Host.Find(path);
     protected static T Get<T>(string path) => Host.Find(path).GetComponent<T>();
+    protected static List<GameObject> ChildrenOf(string path) =>
+        Host.SceneObjects().FindAll(go => go.transform.parent == Find(path).transform);
+}
+
+public abstract class BattlePlay : Play
+{
+    protected const string Characters = "GameController/Characters";
+    protected const string Selector = "GameController/Maps/MapSelector";
+
+    protected static string Fighter(int prefab) => $"{Characters}/Fighter{prefab}(Clone)";
+
+    /// <summary>The battle as a player starts it: a map, your fighter, the enemy the stage asks for, Start.</summary>
+    protected static void StartBattle(int you = 0, int enemy = 1)
+    {
+        Load("OneOnOneDeathBattle");
+        Send(Selector, "AddMap", 0);
+        Send(Characters, "AddCharacter", you);
+        Run(1);
+        Send(Characters, "AddCharacter", enemy);
+        Send("Stage", "Resume");
+        Run(1);
+    }
+
+    protected static void Place(string path, float x, float y) => Find(path).transform.position = new Vector3(x, y, 0);
 }
