@@ -32,14 +32,18 @@ public abstract class BattlePlay : Play
 
     protected static string Fighter(int prefab) => $"{Characters}/Fighter{prefab}(Clone)";
 
-    /// <summary>The battle as a player starts it: a map, your fighter, the enemy the stage asks for, Start.</summary>
-    protected static void StartBattle(int you = 0, int enemy = 1)
+    /// <summary>
+    /// The battle as a player starts it: a map, your fighter, the enemy the stage asks for, Start.
+    /// A quiet enemy is taken off the computer's hands before its first frame.
+    /// </summary>
+    protected static void StartBattle(int you = 0, int enemy = 1, bool quietEnemy = false)
     {
         Load("OneOnOneDeathBattle");
         Send(Selector, "AddMap", 0);
         Send(Characters, "AddCharacter", you);
         Run(1);
         Send(Characters, "AddCharacter", enemy);
+        if (quietEnemy) Get<Control>(Fighter(enemy)).PlayMode = 0;
         Send("Stage", "Resume");
         Run(1);
     }
