@@ -86,7 +86,6 @@ namespace Example
             output.WriteLine($"{path}  active {go.activeSelf}  position {go.transform.position}");
             foreach (Component c in go.GetComponents<Component>())
             {
-                if (c is Transform) continue;
                 var fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
                     .Select(f => f.Name + "=" + Format(f.GetValue(c)));
                 output.WriteLine($"  {c.GetType().Name}: {string.Join("  ", fields)}");
