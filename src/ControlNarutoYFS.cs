@@ -232,17 +232,16 @@ public class ControlNarutoYFS : MonoBehaviour
         myAnim.speed = n;
         return 0;
     }
-    IEnumerator WaitForSeconds(float time)
+    IEnumerator WaitForSeconds(float time, float m)
     {
         yield return new WaitForSeconds(time);
+        myAnim.speed = m;
     }
     public int ChangeAnimSpeedForSeconds(float n, float time, float m)
     {
         myAnim.speed = n;
-        // The coroutine runs separately, so speed m is set at once and n never lasts the given
-        // time.
-        co1  = StartCoroutine(WaitForSeconds(time));
-        myAnim.speed = m;
+        // Speed n lasts the given time, then the coroutine sets m.
+        co1  = StartCoroutine(WaitForSeconds(time, m));
         return 0;
     }
     IEnumerator WaitForSecondsTo(float time, string c)

@@ -31,7 +31,7 @@ public class OneOnOneDeathBattleControl : MonoBehaviour
     {
         // Runs once the first team-1 character exists during the pause; after team is set to 2 and
         // PlayMode to 3, the check blocks it from running again.
-        if(Characters != null && GameStageControl != null && GameStageControl.GetComponent<UIGameStart>().GameIsPaused && Characters.GetComponent<SelectDefinitionForCharacters>().CharacterInScenceTeam1[0].gameObject != null && Characters.GetComponent<SelectDefinitionForCharacters>().team != 2 && Characters.GetComponent<SelectDefinitionForCharacters>().PlayMode != 3)
+        if(Characters != null && GameStageControl != null && GameStageControl.GetComponent<UIGameStart>().GameIsPaused && Characters.GetComponent<SelectDefinitionForCharacters>().CharacterInScenceTeam1[0] != null && Characters.GetComponent<SelectDefinitionForCharacters>().team != 2 && Characters.GetComponent<SelectDefinitionForCharacters>().PlayMode != 3)
         {
             Characters.GetComponent<SelectDefinitionForCharacters>().team = 2;
             Characters.GetComponent<SelectDefinitionForCharacters>().PlayMode = 3;

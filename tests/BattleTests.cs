@@ -150,6 +150,8 @@ public class BattleTests : BattlePlay
     {
         Load("OneOnOneDeathBattle");
         Send(Selector, "AddMap", 0);
+        Run(1);
+        Assert.Empty(Host.Errors);
         Send(Characters, "AddCharacter", 0);
         Run(1);
         SelectDefinitionForCharacters select = Get<SelectDefinitionForCharacters>(Characters);

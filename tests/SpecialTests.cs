@@ -41,7 +41,7 @@ public class SpecialTests : BattlePlay
     }
 
     [Fact]
-    public void WithNoEnemyInSightTheCloneWalksToTheMapTargetAndDiesAtZeroHealth()
+    public void WithNoEnemyInSightTheCloneWalksToTheMapTargetSlowsForAWhileAndDiesAtZeroHealth()
     {
         GameObject clone = SpawnClone();
         Run(1);
@@ -50,6 +50,11 @@ public class SpecialTests : BattlePlay
         Run(2);
         Assert.Null(clone.GetComponent<ControlNarutoYFS>().targetCharacter);
         Assert.Equal(1, clone.GetComponent<InputManagerNarutoYFS>().Horizontal);
+        clone.GetComponent<ControlNarutoYFS>().ChangeAnimSpeedForSeconds(0, 1, 1);
+        Run(59);
+        Assert.Equal(0f, clone.GetComponent<Animator>().speed);
+        Run(1);
+        Assert.Equal(1f, clone.GetComponent<Animator>().speed);
         clone.GetComponent<ControlNarutoYFS>().health = 0;
         Run(1);
         Assert.Equal("YFSDeath", Host.StateOf(clone.GetComponent<Animator>()));
@@ -110,9 +115,12 @@ public class SpecialTests : BattlePlay
         Assert.Equal(new[] { special.U2KuWu1, special.U2KuWu2, special.U2KuWu3, special.U2KuWu4 }, control.Attacker1.Skip(10).Take(4));
         Send(you, "U2AddKuWu");
         Assert.Single(Host.Roots, r => r.name == "U2KuWu1(Clone)");
+        special.U2KuWu2.transform.position = new Vector3(8, 4, 0);
         Send(you, "U2KuWuShun", 1);
         Send(you, "U2KuWuShun", 2);
         Assert.Null(special.U2KuWu2);
+        Assert.Equal(new Vector3(8, 4, 0), control.transform.position);
+        Assert.Equal(Mathf.Atan2(4 - 1.5f, 8 + 4) * 180 / Mathf.PI, special.ToPointAngle, 3);
 
         Send(you, "GotoAndPlay", "U1");
         Send(you, "U1KuWuShun", 1);
