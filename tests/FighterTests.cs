@@ -59,6 +59,20 @@ public class FighterTests : BattlePlay
     }
 
     [Fact]
+    public void AFighterHeldOnAWallJumpsOffAfterFourSeconds()
+    {
+        Control you = Battle();
+        Place(You, 29.6f, 5);
+        Run(239);
+        Assert.True(you.isBodyWall);
+        Assert.True(Playing(You, "idle"));
+        Run(3);
+        Assert.True(Playing(You, "jump"));
+        Assert.Equal(you.jumpSpeed, you.GetComponent<Rigidbody2D>().velocity.y);
+        Assert.NotNull(Find("JumpDust(Clone)"));
+    }
+
+    [Fact]
     public void TheSecondPlayersKeysDriveAPlayMode2Fighter()
     {
         Battle();
