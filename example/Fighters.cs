@@ -98,8 +98,7 @@ namespace Example
             stats.DeathSound = Sound("Death", sounds, 1);
 
             GameObject ai = Obj("AIComponent", f);
-            Box(Obj("Sight", ai, 0, 1.5f), 24, 8, true);
-            ai.transform.Find("Sight").gameObject.AddComponent<AISightCharacter>();
+            Box(Obj("Sight", ai, 0, 1.5f), 24, 8, true).gameObject.AddComponent<AISightCharacter>();
             GameObject skills = Obj("Skills", ai);
             foreach (string skill in AISkills) AITrigger(skills, skill);
 

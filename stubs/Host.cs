@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static SceneData active;
-        static List<Coroutine> coroutines = new List<Coroutine>();
+        static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static readonly List<(Object obj, double due)> doomed = new List<(Object, double)>();
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
         internal static double time;
@@ -47,8 +47,7 @@ namespace UnityEngine
         public static void Reset()
         {
             active = null;
-            coroutines.Clear(); doomed.Clear(); contacts.Clear(); Loads.Clear();
-            PendingScene = null;
+            ClearRunning();
             time = 0; deltaTime = 0; Frame = 0;
             Time.timeScale = 1;
             Axes.Clear(); Buttons.Clear(); OneShots.Clear(); Errors.Clear();
@@ -61,10 +60,16 @@ namespace UnityEngine
             if (!Knows(sceneName)) return;
             if (active != null)
                 foreach (GameObject root in active.roots.ToArray()) Kill(root);
-            coroutines.Clear(); doomed.Clear(); contacts.Clear(); Loads.Clear();
-            PendingScene = null;
+            ClearRunning();
             active = new SceneData { name = sceneName };
             scenes[sceneName]();
+        }
+
+        /// <summary>What belongs to the running scene: its coroutines, pending destructions, contacts and loads.</summary>
+        static void ClearRunning()
+        {
+            coroutines.Clear(); doomed.Clear(); contacts.Clear(); Loads.Clear();
+            PendingScene = null;
         }
 
         /// <summary>Keeps a built object out of the scene, as a prefab asset.</summary>
@@ -241,8 +246,6 @@ namespace UnityEngine
             go.destroyed = true;
             foreach (Component c in go.components) c.destroyed = true;
             foreach (Transform child in go.transform.children) MarkDestroyed(child.gameObject);
-            foreach (Coroutine c in coroutines)
-                if (c.owner.gameObject == null) c.done = true;
         }
 
         internal static bool Knows(string sceneName)
@@ -273,22 +276,31 @@ namespace UnityEngine
             return null;
         }
 
-        static (Vector3 centre, Vector2 half) Box(Collider2D c)
+        /// <summary>A collider's body and its box in the world, worked out once for all the pairs it is tried in.</summary>
+        readonly struct Shape
         {
-            Vector3 s = c.transform.lossyScale;
-            Vector2 size = c.BoxSize;
-            return (c.transform.WorldPoint(c.offset + c.BoxCentre), new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2));
+            public readonly Collider2D collider;
+            public readonly Rigidbody2D body;
+            public readonly Vector3 centre;
+            public readonly Vector2 half;
+
+            public Shape(Collider2D c)
+            {
+                collider = c;
+                body = Body(c);
+                Vector3 s = c.transform.lossyScale;
+                Vector2 size = c.BoxSize;
+                centre = c.transform.WorldPoint(c.offset + c.BoxCentre);
+                half = new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
+            }
         }
 
         /// <summary>Colliders on one body never meet, and two colliders without a body do not either.</summary>
-        static bool Meet(Collider2D a, Collider2D b)
+        static bool Meet(in Shape a, in Shape b)
         {
-            Rigidbody2D ra = Body(a), rb = Body(b);
-            if (ra is null && rb is null) return false;
-            if (!(ra is null) && ReferenceEquals(ra, rb)) return false;
-            var (ca, ha) = Box(a);
-            var (cb, hb) = Box(b);
-            return Math.Abs(ca.x - cb.x) < ha.x + hb.x && Math.Abs(ca.y - cb.y) < ha.y + hb.y;
+            if (a.body is null && b.body is null) return false;
+            if (!(a.body is null) && ReferenceEquals(a.body, b.body)) return false;
+            return Math.Abs(a.centre.x - b.centre.x) < a.half.x + b.half.x && Math.Abs(a.centre.y - b.centre.y) < a.half.y + b.half.y;
         }
 
         static List<Collider2D> SceneColliders()
@@ -304,8 +316,9 @@ namespace UnityEngine
         internal static bool IsTouchingLayers(Collider2D c, int mask)
         {
             if (!Alive(c)) return false;
+            var shape = new Shape(c);
             foreach (Collider2D other in SceneColliders())
-                if (other != c && (mask & (1 << other.gameObject.layer)) != 0 && Meet(c, other)) return true;
+                if (other != c && (mask & (1 << other.gameObject.layer)) != 0 && Meet(shape, new Shape(other))) return true;
             return false;
         }
 
@@ -316,12 +329,15 @@ namespace UnityEngine
                 Rigidbody2D rb = go.GetComponent<Rigidbody2D>();
                 if (rb != null && go.activeInHierarchy) go.transform.position += (Vector3)rb.velocity * dt;
             }
-            List<Collider2D> cols = SceneColliders();
+            List<Shape> shapes = SceneColliders().ConvertAll(c => new Shape(c));
             var now = new HashSet<(Collider2D, Collider2D)>();
-            for (int i = 0; i < cols.Count; i++)
-                for (int j = i + 1; j < cols.Count; j++)
-                    if ((cols[i].isTrigger || cols[j].isTrigger) && Meet(cols[i], cols[j]))
-                        now.Add(cols[i].id < cols[j].id ? (cols[i], cols[j]) : (cols[j], cols[i]));
+            for (int i = 0; i < shapes.Count; i++)
+                for (int j = i + 1; j < shapes.Count; j++)
+                {
+                    Collider2D a = shapes[i].collider, b = shapes[j].collider;
+                    if ((a.isTrigger || b.isTrigger) && Meet(shapes[i], shapes[j]))
+                        now.Add(a.id < b.id ? (a, b) : (b, a));
+                }
             foreach (var p in now)
                 if (!contacts.Contains(p)) Send(p, "OnTriggerEnter2D");
             foreach (var p in now) Send(p, "OnTriggerStay2D");
