@@ -1,4 +1,4 @@
-// The command language of the example: load, send, press, release, axis, run and show.
+// The command language of the example: load, send, press, release, axis, run, show, active and set.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -13,7 +13,7 @@ namespace Example
     public class Commands
     {
         readonly TextWriter output;
-        int errorsShown;
+        int errorsShown, oneShotsShown, clipsShown;
 
         public Commands(TextWriter output) { this.output = output; }
 
@@ -39,6 +39,8 @@ namespace Example
                 case "axis": Host.Axes[w[1]] = float.Parse(w[2], CultureInfo.InvariantCulture); break;
                 case "run": Host.Step(int.Parse(w[1])); Status(); break;
                 case "show": Show(w[1]); break;
+                case "active": Active(w[1], bool.Parse(w[2])); break;
+                case "set": Set(w[1], w[2], string.Join(" ", w.Skip(3))); break;
                 default: output.WriteLine("unknown command: " + w[0]); break;
             }
         }
@@ -46,6 +48,7 @@ namespace Example
         /// <summary>What a button, toggle or animation event does: calls the method on each script of the object that has it.</summary>
         public static int Send(string path, string method, string arg)
         {
+            Host.StartPending();
             GameObject go = Host.Find(path);
             if (go == null) { Host.LogError("send: no object at " + path); return 0; }
             int called = 0;
@@ -55,12 +58,38 @@ namespace Example
                     .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == (arg == null ? 0 : 1));
                 if (m == null) continue;
                 called++;
-                object[] args = arg == null ? null : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+                object[] args = arg == null ? null : new[] { ValueOf(arg, m.GetParameters()[0].ParameterType) };
                 try { m.Invoke(script, args); }
                 catch (TargetInvocationException e) { Host.LogException(script.GetType().Name + "." + method, e.InnerException); }
             }
             if (called == 0) Host.LogError($"send: no script on {path} has {method}");
             return called;
+        }
+
+        static object ValueOf(string text, Type type) => Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
+
+        /// <summary>Switches an object on or off, as an animation clip does.</summary>
+        static void Active(string path, bool value)
+        {
+            GameObject go = Host.Find(path);
+            if (go == null) Host.LogError("active: no object at " + path);
+            else go.SetActive(value);
+        }
+
+        /// <summary>What the inspector or an animation curve does: sets the public field on each script of the object that has it.</summary>
+        static void Set(string path, string field, string value)
+        {
+            GameObject go = Host.Find(path);
+            if (go == null) { Host.LogError("set: no object at " + path); return; }
+            int set = 0;
+            foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
+            {
+                FieldInfo f = script.GetType().GetField(field, BindingFlags.Public | BindingFlags.Instance);
+                if (f == null) continue;
+                f.SetValue(script, ValueOf(value, f.FieldType));
+                set++;
+            }
+            if (set == 0) Host.LogError($"set: no script on {path} has {field}");
         }
 
         void Status()
@@ -69,6 +98,13 @@ namespace Example
             foreach (var g in Host.Errors.Skip(errorsShown).GroupBy(e => e))
                 output.WriteLine($"  error x{g.Count()}: {g.Key}");
             errorsShown = Host.Errors.Count;
+            foreach (var (source, clip) in Host.OneShots.Skip(oneShotsShown))
+                output.WriteLine($"  sound {clip.name} from {PathOf(source.gameObject)}");
+            foreach (var (clip, point) in Host.ClipsAtPoint.Skip(clipsShown))
+                output.WriteLine($"  sound {clip.name} at {(Vector2)point}");
+            oneShotsShown = Host.OneShots.Count;
+            clipsShown = Host.ClipsAtPoint.Count;
+            output.WriteLine($"  unloads {Host.Unloads}  impulses {Host.Impulses}");
             foreach (GameObject go in Host.SceneObjects())
             {
                 Control c = go.GetComponent<Control>();
@@ -88,6 +124,8 @@ namespace Example
             {
                 var fields = c.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance)
                     .Select(f => f.Name + "=" + Format(f.GetValue(c)));
+                if (c is Animator a)
+                    fields = fields.Append("state=" + Host.StateOf(a)).Concat(Host.BoolsOf(a).Select(b => b.Key + "=" + Format(b.Value)));
                 output.WriteLine($"  {c.GetType().Name}: {string.Join("  ", fields)}");
             }
         }

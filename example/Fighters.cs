@@ -83,6 +83,7 @@ namespace Example
 
             GameObject spawns = Obj("Position", Obj("AttackerComponent", f));
             for (int i = 0; i < 14; i++) Obj(i.ToString(), spawns, 2, 1.5f);
+            spawns.transform.Find("5").localPosition = new Vector3(0, 0, 0);    // the hop strike starts at the fighter itself
             Obj("0", Obj("Position", Obj("FireComponent", f)), 1.5f, 1.5f);
             c.Attacker = new GameObject[14];
             c.Attacker1 = new GameObject[14];

@@ -13,7 +13,7 @@ namespace Example
             start.isAddAttacker = 1;
             start.YfsAttacker = new[] { ShadowClone() };
             start.YfsAttacker1 = new GameObject[1];
-            Obj("Position", smoke, 1, 0);
+            Obj("Position", smoke, 1, -1.5f);    // the clone stands on its owner's ground level, below spawn point 0
             c.Attacker[0] = Host.Prefab(smoke);
         }
 

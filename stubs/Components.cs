@@ -9,7 +9,7 @@ namespace UnityEngine
     {
         public float speed = 1;
         internal string state = "";
-        Dictionary<string, bool> bools = new Dictionary<string, bool>();
+        internal Dictionary<string, bool> bools = new Dictionary<string, bool>();
 
         public void Play(string stateName) { state = stateName; }
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) => new AnimatorStateInfo(state);
@@ -49,6 +49,7 @@ namespace UnityEngine
         /// <summary>A "One shot audio" object at the point plays the clip and is gone after its length.</summary>
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
+            Host.ClipsAtPoint.Add((clip, position));
             var go = new GameObject("One shot audio");
             go.transform.position = position;
             AudioSource source = go.AddComponent<AudioSource>();

@@ -38,6 +38,7 @@ namespace UnityEngine
         public static int Unloads;
         public static int Impulses;
         public static readonly List<(AudioSource source, AudioClip clip)> OneShots = new List<(AudioSource, AudioClip)>();
+        public static readonly List<(AudioClip clip, Vector3 point)> ClipsAtPoint = new List<(AudioClip, Vector3)>();
         /// <summary>Errors the engine logged, as Unity's console would show them.</summary>
         public static readonly List<string> Errors = new List<string>();
 
@@ -50,7 +51,7 @@ namespace UnityEngine
             ClearRunning();
             time = 0; deltaTime = 0; Frame = 0;
             Time.timeScale = 1;
-            Axes.Clear(); Buttons.Clear(); OneShots.Clear(); Errors.Clear();
+            Axes.Clear(); Buttons.Clear(); OneShots.Clear(); ClipsAtPoint.Clear(); Errors.Clear();
             QuitRequested = false; Unloads = 0; Impulses = 0;
         }
 
@@ -82,6 +83,7 @@ namespace UnityEngine
         public static Sprite MakeSprite(string name) => new Sprite { name = name };
         public static AudioClip MakeClip(string name, float length) => new AudioClip { name = name, length = length };
         public static string StateOf(Animator animator) => animator.state;
+        public static IReadOnlyDictionary<string, bool> BoolsOf(Animator animator) => animator.bools;
 
         public static GameObject Find(string path)
         {
@@ -124,12 +126,7 @@ namespace UnityEngine
             double dt = FrameTime * Time.timeScale;
             deltaTime = (float)dt;
             time += dt;
-            var scripts = new List<MonoBehaviour>();
-            foreach (GameObject go in SceneObjects())
-                foreach (Component c in go.components)
-                    if (c is MonoBehaviour m) scripts.Add(m);
-            foreach (MonoBehaviour s in scripts)
-                if (!s.started && Live(s)) { s.started = true; Call(s, "Start", null); }
+            List<MonoBehaviour> scripts = StartPending();
             if (dt > 0) PhysicsStep((float)dt);
             foreach (MonoBehaviour s in scripts)
                 if (s.started && Live(s)) Call(s, "Update", null);
@@ -156,6 +153,18 @@ namespace UnityEngine
                 }
             }
             if (PendingScene != null) Load(PendingScene);
+        }
+
+        /// <summary>Starts the running scene's scripts that have not started yet, as the next frame would; returns them all.</summary>
+        public static List<MonoBehaviour> StartPending()
+        {
+            var scripts = new List<MonoBehaviour>();
+            foreach (GameObject go in SceneObjects())
+                foreach (Component c in go.components)
+                    if (c is MonoBehaviour m) scripts.Add(m);
+            foreach (MonoBehaviour s in scripts)
+                if (!s.started && Live(s)) { s.started = true; Call(s, "Start", null); }
+            return scripts;
         }
 
         static bool Live(MonoBehaviour s) => !s.destroyed && !s.gameObject.destroyed && s.isActiveAndEnabled;

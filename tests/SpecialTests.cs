@@ -22,11 +22,13 @@ public class SpecialTests : BattlePlay
         Assert.Equal(1, attacker.team);
         Assert.Same(Find(Fighter(0)), attacker.ParentCharacter);
         Assert.Equal(1, attacker.Direction1);
-        Assert.Equal(new Vector3(-3, 1.5f, 0), clone.transform.position);
+        Assert.Equal(new Vector3(-3, 0, 0), clone.transform.position);
         Run(10);
         ControlNarutoYFS control = clone.GetComponent<ControlNarutoYFS>();
         Assert.Same(Find(Fighter(1) + "/Position").transform, control.targetCharacter);
-        Assert.True(clone.transform.position.x > -3);
+        Run(80);
+        Assert.InRange(control.targetCharacter.position.x - clone.transform.position.x, 0, 2);
+        Assert.Equal(0, clone.GetComponent<InputManagerNarutoYFS>().Horizontal);
 
         Get<Control>(Fighter(1)).Direction1 = -1;
         Run(1);
@@ -92,6 +94,7 @@ public class SpecialTests : BattlePlay
         Send(you, "U1KuWuShun", 1);
         Assert.Equal(new Vector3(0, 1.5f, 0), control.transform.position);
         Transform strike = control.Attacker1[5].transform;
+        Assert.Equal(new Vector3(-6, 0, 0), strike.position);
         Assert.Equal(Mathf.Sqrt(36 + 2.25f) / 33.75f, strike.Find("main").localScale.x, 4);
         Assert.Equal(Mathf.Atan2(1.5f, 6) * 180 / Mathf.PI, special.ToPointAngle, 3);
         Send(you, "U1KuWuShun", 2);
