@@ -49,8 +49,8 @@ namespace Example
         public static int Send(string path, string method, string arg)
         {
             Host.StartPending();
-            GameObject go = Host.Find(path);
-            if (go == null) { Host.LogError("send: no object at " + path); return 0; }
+            GameObject go = Target("send", path);
+            if (go == null) return 0;
             int called = 0;
             foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
             {
@@ -66,21 +66,28 @@ namespace Example
             return called;
         }
 
+        /// <summary>The object at the path, or null once the command's miss is logged.</summary>
+        static GameObject Target(string command, string path)
+        {
+            GameObject go = Host.Find(path);
+            if (go == null) Host.LogError($"{command}: no object at {path}");
+            return go;
+        }
+
         static object ValueOf(string text, Type type) => Convert.ChangeType(text, type, CultureInfo.InvariantCulture);
 
         /// <summary>Switches an object on or off, as an animation clip does.</summary>
         static void Active(string path, bool value)
         {
-            GameObject go = Host.Find(path);
-            if (go == null) Host.LogError("active: no object at " + path);
-            else go.SetActive(value);
+            GameObject go = Target("active", path);
+            if (go != null) go.SetActive(value);
         }
 
         /// <summary>What the inspector or an animation curve does: sets the public field on each script of the object that has it.</summary>
         static void Set(string path, string field, string value)
         {
-            GameObject go = Host.Find(path);
-            if (go == null) { Host.LogError("set: no object at " + path); return; }
+            GameObject go = Target("set", path);
+            if (go == null) return;
             int set = 0;
             foreach (MonoBehaviour script in go.GetComponents<MonoBehaviour>())
             {
