@@ -291,19 +291,19 @@ public class CharacterStatistic : MonoBehaviour
 				}
 			}
 
-			if (hitType == 7 && transform.Find("bdComponent").Find("bdEffect").Find("Fire").gameObject != null)
+			if (hitType == 7 && transform.Find("bdComponent").Find("bdEffect").Find("Fire") != null)
 			{
 				transform.Find("bdComponent").Find("bdEffect").Find("Fire").gameObject.SetActive(true);
 				// The cast binds before the division, so this is integer division. Damage 57.9
 				// gives 57 / 10 = 5.
 				transform.Find("bdComponent").Find("bdEffect").Find("Fire").GetComponent<SpecialHitEffect>().damage = (int)damage / 10;
 			}
-			if (hitType == 8 && transform.Find("bdComponent").Find("bdEffect").Find("Ice").gameObject != null)
+			if (hitType == 8 && transform.Find("bdComponent").Find("bdEffect").Find("Ice") != null)
 			{
 				transform.Find("bdComponent").Find("bdEffect").Find("Ice").gameObject.SetActive(true);
 				transform.Find("bdComponent").Find("bdEffect").Find("Ice").GetComponent<SpecialHitEffect>().damage = (int)damage / 10;
 			}
-			if (hitType == 9 && transform.Find("bdComponent").Find("bdEffect").Find("Lightening").gameObject != null)
+			if (hitType == 9 && transform.Find("bdComponent").Find("bdEffect").Find("Lightening") != null)
 			{
 				transform.Find("bdComponent").Find("bdEffect").Find("Lightening").gameObject.SetActive(true);
 				transform.Find("bdComponent").Find("bdEffect").Find("Lightening").GetComponent<SpecialHitEffect>().damage = (int)damage / 10;

@@ -207,7 +207,7 @@ public class Control : MonoBehaviour
 
         // The GameController is found two levels up by tag. Without it, CD and mana rules are
         // skipped and movement is not clamped to the map.
-        if (transform.parent.parent.gameObject != null && transform.parent.parent.gameObject.CompareTag("GameController"))
+        if (transform.parent != null && transform.parent.parent != null && transform.parent.parent.gameObject.CompareTag("GameController"))
         {
             GameController = transform.parent.parent.gameObject;
             targetMapPos = GameController.GetComponent<GameControl>().Map.GetComponent<MapControl>().TargetMapPos.transform;
@@ -2278,6 +2278,7 @@ public class Control : MonoBehaviour
             myAnim.SetBool("L1", false);
             myAnim.SetBool("L2", false);
             myAnim.SetBool("L3", false);
+            myAnim.SetBool("TL", false);
             myAnim.SetBool("U1", false);
             myAnim.SetBool("U2", false);
             myAnim.SetBool("U3", false);

@@ -470,7 +470,7 @@ public class ControlNarutoYFS : MonoBehaviour
             if (jumpTimes == 0 || myRigidbody.velocity.y <= -20f)
             {
                 transform.GetComponent<EffectCharacter>().DoJumpStopEffect();
-                GotoAndPlay("jump Stop");
+                GotoAndPlay("jumpstop");
             }
             else if (Direction == 0)
             {

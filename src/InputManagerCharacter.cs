@@ -471,6 +471,7 @@ public class InputManagerCharacter : MonoBehaviour
                     }
                     else if (transform.GetComponent<Control>().targetMapPos.position.y - transform.Find("Position").position.y > 5f)
                     {
+                        Vertical = 0;
                         Jump = 1;
                     }
                     else
@@ -536,6 +537,7 @@ public class InputManagerCharacter : MonoBehaviour
                     }
                     else if (transform.GetComponent<Control>().targetCharacter.position.y - transform.Find("Position").position.y > 5f)
                     {
+                        Vertical = 0;
                         Jump = 1;
                     }
                     else

@@ -62,6 +62,7 @@ public class InputManagerNarutoYFS : MonoBehaviour
                 }
                 else if (transform.GetComponent<ControlNarutoYFS>().targetMapPos.position.y - (transform.Find("Position").position.y) > 5)
                 {
+                    Vertical = 0;
                     Jump = 1;
                 }
                 else
@@ -100,6 +101,7 @@ public class InputManagerNarutoYFS : MonoBehaviour
                 }
                 else if (transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.y - (transform.Find("Position").position.y) > 5)
                 {
+                    Vertical = 0;
                     Jump = 1;
                 }
                 else

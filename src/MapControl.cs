@@ -108,7 +108,7 @@ public class MapControl : MonoBehaviour
             // Range with ints gives 0 to 99, so RainPossability acts as a percent: 30 rains in
             // about 30% of rolls, and 100 or more rains every time.
             temp = UnityEngine.Random.Range(0,100);
-            if(RainPossability >= temp)
+            if(RainPossability > temp)
             {
                 Weather = 2;
             }

@@ -122,7 +122,7 @@ public class SelectDefinitionForCharacters : MonoBehaviour
                 CharacterBeenSelectedUITeam4[charaTeam4Num].transform.Find("Image").gameObject.GetComponent<Image>().sprite = TempChara.transform.Find("UIComponent").Find("UI").Find("HeadPortrait").Find("HeadPortrait").Find("Image").GetComponent<Image>().sprite;
                 charaTeam4Num += 1;
             }
-            else if(charaTeam1Num < 2){ //如果玩家未选择队伍，添加到队伍1
+            else if((team < 1 || team > 4) && charaTeam1Num < 2){ //如果玩家未选择队伍，添加到队伍1
                 TempChara = Instantiate(Character[a], GameObject.FindGameObjectWithTag("Map").transform.Find("CharacterPosition").Find("Team1").position, GameObject.FindGameObjectWithTag("Map").transform.Find("CharacterPosition").Find("Team1").rotation);
                 TempChara.transform.GetComponent<Control>().team = 1;
                 TempChara.transform.GetComponent<Control>().PlayMode = PlayMode;

@@ -116,13 +116,16 @@ public class BattleTests : BattlePlay
     }
 
     [Fact]
-    public void TeamsTakeTwoFightersAndTheBattleSixAndABadTeamIsIgnored()
+    public void TeamsTakeTwoFightersAndTheBattleSixAFullTeamTakesNoMoreAndABadTeamIsIgnored()
     {
         Load("OneOnOneDeathBattle");
         Send(Selector, "AddMap", 0);
         SelectDefinitionForCharacters select = Get<SelectDefinitionForCharacters>(Characters);
         Send(Characters, "ChangeTeam", "9");
         Assert.Equal(0, select.team);
+        Send(Characters, "ChangeTeam", "2");
+        for (int i = 0; i < 3; i++) Send(Characters, "AddCharacter", 0);
+        Assert.Null(select.CharacterInScenceTeam1[0]);
         foreach (string team in new[] { "1", "2", "3", "4" })
         {
             Send(Characters, "ChangeTeam", team);

@@ -55,6 +55,22 @@ public class ComputerTests : BattlePlay
     }
 
     [Fact]
+    public void LinedUpWithItsTargetTheComputerDropsToItBelowAndJumpsToItAbove()
+    {
+        StartBattle();
+        InputManagerCharacter input = Get<InputManagerCharacter>(Enemy);
+        Place(Enemy, 0, 0);
+        Place(Fighter(0), 0, -5.25f);
+        Run(1);
+        Assert.Equal((-1, 1), (input.Vertical, input.Jump));
+        Place(Enemy, 0, 0);
+        Place(Fighter(0), 0, 5.25f);
+        Run(1);
+        Assert.Same(Find(Fighter(0) + "/Position").transform, Get<Control>(Enemy).targetCharacter);
+        Assert.Equal((0, 1), (input.Vertical, input.Jump));
+    }
+
+    [Fact]
     public void LowManaMakesTheComputerHoldO1ForLongerTheLessItHas()
     {
         StartBattle();

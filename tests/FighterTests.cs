@@ -85,7 +85,7 @@ public class FighterTests : BattlePlay
     }
 
     [Fact]
-    public void ASkillKeySetsItsFlagTheEventSpendsAChargeAndTheCooldownGivesItBack()
+    public void ASkillKeySetsItsFlagTheEventSpendsAChargeTheCooldownGivesItBackAndHurtClearsIt()
     {
         Control you = Battle();
         Animator animator = you.GetComponent<Animator>();
@@ -105,13 +105,18 @@ public class FighterTests : BattlePlay
         you.GetComponent<CharacterStatistic>().Mp = you.L1Mp;
         Run(1);
         Assert.True(animator.GetBool("L1"));
-        Host.Buttons.Remove("L1");
 
         you.K1Num = 0;
         Send(You, "GotoAndPlay", "K1");
         Send(You, "K1NumSubstract", 1);
         Assert.True(Playing(You, "idle"));
         Assert.Equal(0, you.K1Num);
+
+        you.GetComponent<CharacterStatistic>().Stamina = 0;
+        you.GetComponent<CharacterStatistic>().BeenHurt(1, 50, 1, 1, 0.5f, 0, 0, 5, 0);
+        Place(You, -6, 6);
+        Run(1);
+        Assert.False(animator.GetBool("TL"));
     }
 
     [Fact]

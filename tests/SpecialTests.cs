@@ -63,6 +63,37 @@ public class SpecialTests : BattlePlay
     }
 
     [Fact]
+    public void AFastFallingCloneLandsHardAndDropsToATargetBelowButJumpsToOneAbove()
+    {
+        GameObject clone = SpawnClone();
+        ControlNarutoYFS control = clone.GetComponent<ControlNarutoYFS>();
+        InputManagerNarutoYFS input = clone.GetComponent<InputManagerNarutoYFS>();
+        Place(Fighter(1), 25, 0);
+        Run(1);
+        Send("ShadowClone(Clone)", "GotoAndPlay", "jumpfall");
+        clone.GetComponent<Rigidbody2D>().velocity = new Vector2(0, -25);
+        Run(1);
+        Assert.Equal("jumpstop", Host.StateOf(clone.GetComponent<Animator>()));
+
+        control.targetMapPos.position = new Vector3(-3, -6, 0);
+        Run(1);
+        Assert.Equal(-1, input.Vertical);
+        control.targetMapPos.position = new Vector3(-3, 8, 0);
+        Run(1);
+        Assert.Equal((0, 1), (input.Vertical, input.Jump));
+
+        clone.transform.position = new Vector3(-3, 0, 0);
+        clone.GetComponent<Rigidbody2D>().velocity = Vector2.zero;
+        Place(Fighter(1), -3, -5.25f);
+        Run(1);
+        Assert.Equal(-1, input.Vertical);
+        Place(Fighter(1), -3, 5.25f);
+        Run(1);
+        Assert.Same(Find(Fighter(1) + "/Position").transform, control.targetCharacter);
+        Assert.Equal((0, 1), (input.Vertical, input.Jump));
+    }
+
+    [Fact]
     public void MarksAreHoppedToWithAStrikeAlongEachHop()
     {
         StartBattle(1, 0, quietEnemy: true);
