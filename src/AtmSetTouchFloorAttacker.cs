@@ -19,7 +19,7 @@ public class AtmSetTouchFloorAttacker : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        TouchFlooToPlay();
+        TouchFloorToPlay();
     }
 
 
@@ -28,8 +28,8 @@ public class AtmSetTouchFloorAttacker : MonoBehaviour
 
 
 
-    //直接碰到触底AFUNC
-    private void TouchFlooToPlay()
+    //直接碰到触底
+    private void TouchFloorToPlay()
     {
         //当碰到地面
         if (myCollider2D.IsTouchingLayers(LayerMask.GetMask("Ground")) ||

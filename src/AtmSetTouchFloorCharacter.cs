@@ -17,9 +17,9 @@ public class AtmSetTouchFloorCharacter : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        TouchFlooToPlay();
+        TouchFloorToPlay();
     }
-    private void TouchFlooToPlay()
+    private void TouchFloorToPlay()
     {
         // Each layer name is checked separately; a layer missing from the project gives mask 0,
         // which matches nothing.
