@@ -1,6 +1,5 @@
 using UnityEngine;
 using Cinemachine;
-using Cinemachine.Utility;
 
 /// <summary>
 /// Hit box on an attack. On entering an enemy body it shakes the camera, plays a sound, adds energy
@@ -27,7 +26,7 @@ public class AtmAttacker : MonoBehaviour
     private float AddX;
     private float AddY;
 
-    CinemachineImpulseSource MyInpulse;
+    CinemachineImpulseSource MyImpulse;
 
     public AudioClip HitSound;
 
@@ -40,7 +39,7 @@ public class AtmAttacker : MonoBehaviour
 
         // May stay null; the shake below is skipped then, and an impulse fires only while an
         // object tagged "Camera" exists.
-        MyInpulse = GetComponent<CinemachineImpulseSource>();        
+        MyImpulse = GetComponent<CinemachineImpulseSource>();        
 
     }
 
@@ -53,9 +52,9 @@ public class AtmAttacker : MonoBehaviour
         {
 
             //震动
-            if (GameObject.FindGameObjectWithTag("Camera") != null && MyInpulse != null)
+            if (GameObject.FindGameObjectWithTag("Camera") != null && MyImpulse != null)
             {
-                MyInpulse.GenerateImpulse();
+                MyImpulse.GenerateImpulse();
             }
 
             //击打声音

@@ -29,10 +29,10 @@ public class AtmCharacter : MonoBehaviour
     /// <summary>
     /// Optional; if the object has no CinemachineImpulseSource, hits give no camera shake.
     /// </summary>
-    Cinemachine.CinemachineImpulseSource MyInpulse;
+    CinemachineImpulseSource MyImpulse;
     private void Start()
     {
-        MyInpulse = GetComponent<CinemachineImpulseSource>();
+        MyImpulse = GetComponent<CinemachineImpulseSource>();
     }
 
 
@@ -46,9 +46,9 @@ public class AtmCharacter : MonoBehaviour
         if (other.gameObject.CompareTag("bdCharacter") && other.transform.parent.parent.GetComponent<Control>().team != transform.parent.parent.GetComponent<Control>().team)
         {
             // Shake is generated only while an object tagged Camera exists in the scene.
-            if(GameObject.FindGameObjectWithTag("Camera") != null && MyInpulse != null)
+            if(GameObject.FindGameObjectWithTag("Camera") != null && MyImpulse != null)
             {
-                MyInpulse.GenerateImpulse();
+                MyImpulse.GenerateImpulse();
             }
             if (HitSound != null)
             {

@@ -31,7 +31,7 @@ public class AtmFire : MonoBehaviour
     private float AddY;
 
 
-    CinemachineImpulseSource MyInpulse;
+    CinemachineImpulseSource MyImpulse;
     public AudioClip HitSound;
 
     private Rigidbody2D myRigidbody;
@@ -43,7 +43,7 @@ public class AtmFire : MonoBehaviour
     {
         // The Animator and Rigidbody2D come from the projectile root, not from this hit box.
         anim = transform.parent.parent.GetComponent<Animator>();
-        MyInpulse = GetComponent<CinemachineImpulseSource>();
+        MyImpulse = GetComponent<CinemachineImpulseSource>();
         myRigidbody = transform.parent.parent.GetComponent<Rigidbody2D>();
 
     }
@@ -63,9 +63,9 @@ public class AtmFire : MonoBehaviour
             anim.SetBool("Hit", true);
 
             //震动
-            if (GameObject.FindGameObjectWithTag("Camera") != null && MyInpulse != null)
+            if (GameObject.FindGameObjectWithTag("Camera") != null && MyImpulse != null)
             {
-                MyInpulse.GenerateImpulse();
+                MyImpulse.GenerateImpulse();
             }
 
             //击打声音

@@ -6,9 +6,3 @@ namespace Cinemachine
         public void GenerateImpulse() { UnityEngine.Host.Impulses++; }
     }
 }
-
-// AtmAttacker imports this namespace and uses nothing from it; a namespace needs a type to exist.
-namespace Cinemachine.Utility
-{
-    internal static class Placeholder { }
-}
