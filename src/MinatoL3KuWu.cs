@@ -27,7 +27,7 @@ public class MinatoL3KuWu : MonoBehaviour
     public void CheckAI()
     {
         // Checked every frame: a target within 5 units of YuPan on x switches on the special AI.
-        if (transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter != null && Mathf.Abs(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter.transform.position.x - YuPan.transform.position.x) <= 5)
+        if (transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter != null && Mathf.Abs(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter.position.x - YuPan.transform.position.x) <= 5)
         {
             transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<MinatoSpecial>().EnableL3SpecialAI();
         }

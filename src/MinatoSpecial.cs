@@ -47,7 +47,7 @@ public class MinatoSpecial : MonoBehaviour
         {
             if(L3SpecialAI.activeSelf==true)
             {
-                L3SpecialAI.gameObject.SetActive(false);
+                L3SpecialAI.SetActive(false);
             }
             
         }
@@ -55,7 +55,7 @@ public class MinatoSpecial : MonoBehaviour
         {
             if (U1SpecialAI.activeSelf == true)
             {
-                U1SpecialAI.gameObject.SetActive(false);
+                U1SpecialAI.SetActive(false);
             }
 
         }
@@ -80,7 +80,7 @@ public class MinatoSpecial : MonoBehaviour
     }
     public void EnableL3SpecialAI()
     {
-        L3SpecialAI.gameObject.SetActive(true);
+        L3SpecialAI.SetActive(true);
     }
 
 
@@ -236,24 +236,24 @@ public class MinatoSpecial : MonoBehaviour
 
     public void EnableU1SpecialAI()
     {
-        U1SpecialAI.gameObject.SetActive(true);
+        U1SpecialAI.SetActive(true);
     }
     /// <summary>
     /// Stretches and rotates attacker slot AttackerNum so it spans from the start point to the end
     /// point. Example: start (0,0), end (33.75,33.75) gives distance about 47.7, so the main sprite
     /// gets x-scale about 1.41 and both parts get a 45 degree angle.
     /// </summary>
-    public void AddToPointShunAttacker(float qiX,float qiY,float zhongX,float zhongY,int AttackerNum)
+    public void AddToPointShunAttacker(float startX,float startY,float endX,float endY,int AttackerNum)
     {
         // Zero length (start equals end) gives x-scale 0 and Atan2(0,0) gives angle 0.
-        ToPointDistance = Mathf.Sqrt((zhongX - qiX) * (zhongX - qiX) + (zhongY - qiY) * (zhongY - qiY));
-        ToPointAngle = Mathf.Atan2((zhongY - qiY), (zhongX - qiX)) * 180f / Mathf.PI;
+        ToPointDistance = Mathf.Sqrt((endX - startX) * (endX - startX) + (endY - startY) * (endY - startY));
+        ToPointAngle = Mathf.Atan2((endY - startY), (endX - startX)) * 180f / Mathf.PI;
         transform.GetComponent<Control>().AddAttacker(AttackerNum);
         // The sprite and the hitbox use different divisors (33.75 and 34), so the hitbox comes out
         // slightly shorter than the visual.
-        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("main").transform.localScale = new Vector3(ToPointDistance/33.75f,1.5f,1);
-        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("main").transform.rotation = Quaternion.Euler(0, 0, ToPointAngle);
-        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("AttackComponent").transform.localScale = new Vector3(ToPointDistance / 34f, 1.5f, 1);
-        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("AttackComponent").transform.rotation = Quaternion.Euler(0, 0, ToPointAngle);
+        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("main").localScale = new Vector3(ToPointDistance/33.75f,1.5f,1);
+        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("main").rotation = Quaternion.Euler(0, 0, ToPointAngle);
+        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("AttackComponent").localScale = new Vector3(ToPointDistance / 34f, 1.5f, 1);
+        transform.GetComponent<Control>().Attacker1[AttackerNum].transform.Find("AttackComponent").rotation = Quaternion.Euler(0, 0, ToPointAngle);
     }
 }

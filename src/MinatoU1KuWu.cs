@@ -90,7 +90,7 @@ public class MinatoU1KuWu : MonoBehaviour
     /// </summary>
     public void CheckAI()
     {
-        if(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter != null && Mathf.Abs(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter.transform.position.x-YuPan.transform.position.x) <= 20f)
+        if(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter != null && Mathf.Abs(transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<Control>().targetCharacter.position.x-YuPan.transform.position.x) <= 20f)
         {
             transform.GetComponent<Attacker>().ParentCharacter.transform.GetComponent<MinatoSpecial>().EnableU1SpecialAI();
         }
