@@ -69,7 +69,7 @@ public class AtmCharacter : MonoBehaviour
                 // a 100-weight attacker hitting a 50-weight victim with hitX 10 sends 20. A victim
                 // weight of zero gives an infinite value.
                 other.transform.parent.parent.GetComponent<CharacterStatistic>().BeenHurt(breakDefence,
-                    damage, hitType, hurtType, hurtTime, transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * hitX * 1,
+                    damage, hitType, hurtType, hurtTime, transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * hitX,
                     transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * hitY,
                     transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * breakX,
                     transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * breakY);
@@ -95,7 +95,7 @@ public class AtmCharacter : MonoBehaviour
                 // When the facings differ, the horizontal knockback and break forces are negated,
                 // so the push still goes away from the attacker.
                 other.transform.parent.parent.GetComponent<CharacterStatistic>().BeenHurt(breakDefence,
-                    damage, hitType, hurtType, hurtTime, -(transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight) * hitX * 1,
+                    damage, hitType, hurtType, hurtTime, -(transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight) * hitX,
                     transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * hitY,
                     -(transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight) * breakX,
                     transform.parent.parent.GetComponent<CharacterStatistic>().weight / other.transform.parent.parent.GetComponent<CharacterStatistic>().weight * breakY);//其他原因直接击退

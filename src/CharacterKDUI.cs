@@ -20,7 +20,7 @@ public class CharacterKDUI : MonoBehaviour
     void Update()
     {
         // Expects children Kill/num and Death/num, each with a Text component.
-        transform.Find("Kill").Find("num").GetComponent<Text>().text = (Character.GetComponent<CharacterStatistic>().KillNum).ToString();
-        transform.Find("Death").Find("num").GetComponent<Text>().text = (Character.GetComponent<CharacterStatistic>().DeathNum).ToString();
+        transform.Find("Kill").Find("num").GetComponent<Text>().text = Character.GetComponent<CharacterStatistic>().KillNum.ToString();
+        transform.Find("Death").Find("num").GetComponent<Text>().text = Character.GetComponent<CharacterStatistic>().DeathNum.ToString();
     }
 }

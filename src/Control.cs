@@ -849,7 +849,7 @@ public class Control : MonoBehaviour
     /// </summary>
     public int AddAttacker(int a)
     {
-        string number = (a).ToString();
+        string number = a.ToString();
         // Spawn points are children named by index under AttackerComponent/Position, so
         // Attacker[a] needs a child named a.ToString(). Without a target, or when the prefab does
         // not follow targets, it spawns at that point.
@@ -875,7 +875,7 @@ public class Control : MonoBehaviour
     }
     public int AddFire(int a)
     {
-        string number = (a).ToString();
+        string number = a.ToString();
         // Projectiles use the same index-named spawn points under FireComponent/Position and get
         // the same facing, team and owner.
         Fire1[a] = Instantiate(Fire[a],

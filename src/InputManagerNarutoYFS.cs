@@ -55,12 +55,12 @@ public class InputManagerNarutoYFS : MonoBehaviour
             {
                 // Target more than 5 below sets down and jump together, which ControlNarutoYFS
                 // reads as a floor drop.
-                if (transform.GetComponent<ControlNarutoYFS>().targetMapPos.position.y - (transform.Find("Position").position.y) < -5)
+                if (transform.GetComponent<ControlNarutoYFS>().targetMapPos.position.y - transform.Find("Position").position.y < -5)
                 {
                     Vertical = -1;
                     Jump = 1;
                 }
-                else if (transform.GetComponent<ControlNarutoYFS>().targetMapPos.position.y - (transform.Find("Position").position.y) > 5)
+                else if (transform.GetComponent<ControlNarutoYFS>().targetMapPos.position.y - transform.Find("Position").position.y > 5)
                 {
                     Vertical = 0;
                     Jump = 1;
@@ -94,12 +94,12 @@ public class InputManagerNarutoYFS : MonoBehaviour
             }
             if (-5 <= transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.x - transform.Find("Position").position.x && transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.x - transform.Find("Position").position.x <= 5)
             {
-                if (transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.y - (transform.Find("Position").position.y) < -5)
+                if (transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.y - transform.Find("Position").position.y < -5)
                 {
                     Vertical = -1;
                     Jump = 1;
                 }
-                else if (transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.y - (transform.Find("Position").position.y) > 5)
+                else if (transform.GetComponent<ControlNarutoYFS>().targetCharacter.position.y - transform.Find("Position").position.y > 5)
                 {
                     Vertical = 0;
                     Jump = 1;
